@@ -71,5 +71,15 @@ namespace ExcelTools.Tests
             Assert.AreEqual("Test Sheet 1", reader.Sheets[0].Name);
             Assert.AreEqual(5, reader.Sheets[0].Rows.Count);
         }
+
+        [Test]
+        public void OpenHeaderOnlySheet()
+        {
+            string filename = @"Tests\Test3.xls";
+            ExcelReader reader = new ExcelReader(filename);
+            // A sheet with only its header row has no data rows, so no columns either.
+            Assert.AreEqual(0, reader.Sheets[1].Rows.Count);
+            Assert.AreEqual(0, reader.Sheets[1].Columns.Count);
+        }
     }
 }
