@@ -38,8 +38,8 @@ namespace ExcelTools
         private static string[] GetSheetNames(OleDbConnection connection)
         {
             DataTable sheetSchema = connection.GetSchema(mSheetSchemaContainer);
-            string[] result = new string[sheetSchema.Rows.Count];
-            for (int i = 0; i < result.Length; i++)
+            List<string> result = new List<string>();
+            for (int i = 0; i < sheetSchema.Rows.Count; i++)
             {
                 string name = (string)sheetSchema.Rows[i][mSheetNameColumn];
                 // Names with spaces arrive quoted, so 'Test Sheet 1$' becomes Test Sheet 1$ here
@@ -49,22 +49,22 @@ namespace ExcelTools
                     name = name.Remove(0, 1);
                     name = name.Remove(name.Length - 1);
                 }
+                // A defined name or an autofilter range is listed without the trailing $ and is no
+                // worksheet, so it is left out.
                 if (name.EndsWith("$"))
                 {
-                    name = name.Remove(name.Length - 1);
+                    result.Add(name.Remove(name.Length - 1));
                 }
-                result[i] = name;
             }
-            return result;
+            return result.ToArray();
         }
 
         private static ExcelSheet LoadSheet(OleDbConnection connection, string sheetName)
         {
             string query = string.Format(mSelectTemplate, sheetName);
-            OleDbCommand command = new OleDbCommand(query, connection);
-
             ExcelSheet sheet = new ExcelSheet(sheetName);
 
+            using (OleDbCommand command = new OleDbCommand(query, connection))
             using (OleDbDataReader reader = command.ExecuteReader())
             {
                 while (reader.Read())

@@ -81,5 +81,16 @@ namespace ExcelTools.Tests
             Assert.AreEqual(0, reader.Sheets[1].Rows.Count);
             Assert.AreEqual(0, reader.Sheets[1].Columns.Count);
         }
+
+        [Test]
+        public void OpenWorkbookWithDefinedNames()
+        {
+            string filename = @"Tests\Test4.xlsx";
+            ExcelReader reader = new ExcelReader(filename);
+            // The defined name MyRange and the autofilter range of Sheet1 are no worksheets.
+            Assert.AreEqual(1, reader.Sheets.Count);
+            Assert.AreEqual("Sheet1", reader.Sheets[0].Name);
+            Assert.AreEqual(3, reader.Sheets[0].Rows.Count);
+        }
     }
 }

@@ -6,7 +6,7 @@ namespace System.Data.OleDb
     /// <summary>
     /// Runs SELECT * FROM [name$] against a sheet that the connection has read.
     /// </summary>
-    public class OleDbCommand
+    public class OleDbCommand : IDisposable
     {
         private string mCommandText;
         private OleDbConnection mConnection;
@@ -21,6 +21,13 @@ namespace System.Data.OleDb
         {
             string sheetName = Regex.Match(mCommandText, @"\[(.*)\$\]").Groups[1].Value;
             return new OleDbDataReader(mConnection.GetSheet(sheetName));
+        }
+
+        /// <summary>
+        /// Holds nothing to release; the sheet belongs to the connection.
+        /// </summary>
+        public void Dispose()
+        {
         }
     }
 }

@@ -4,8 +4,10 @@
 using System.Collections.Generic;
 using System.Data.Common;
 using System.IO;
+using System.IO.Compression;
 using System.Text;
 using System.Text.RegularExpressions;
+using System.Xml.Linq;
 using ExcelDataReader;
 
 namespace System.Data.OleDb
@@ -17,6 +19,7 @@ namespace System.Data.OleDb
     {
         private string mConnectionString;
         private DataSet mSheets = new DataSet();
+        private List<string> mDefinedNames = new List<string>();
 
         public OleDbConnection(string connectionString)
         {
@@ -50,6 +53,30 @@ namespace System.Data.OleDb
                     mSheets.Tables.Add(LoadTable(reader.Name, rows));
                 }
                 while (reader.NextResult());
+            }
+            ReadDefinedNames(path);
+        }
+
+        /// <summary>
+        /// An .xlsx workbook's defined names, listed as the provider lists them, without a trailing
+        /// $: MyRange, or Sheet1$_FilterDatabase for an autofilter range of Sheet1.
+        /// </summary>
+        private void ReadDefinedNames(string path)
+        {
+            if (!path.EndsWith(".xlsx", StringComparison.OrdinalIgnoreCase))
+                return;
+            XNamespace main = "http://schemas.openxmlformats.org/spreadsheetml/2006/main";
+            using (ZipArchive archive = ZipFile.OpenRead(path))
+            using (Stream workbook = archive.GetEntry("xl/workbook.xml").Open())
+            {
+                foreach (XElement definedName in XDocument.Load(workbook).Descendants(main + "definedName"))
+                {
+                    string name = ((string)definedName.Attribute("name")).Replace("_xlnm.", "");
+                    string sheetIndex = (string)definedName.Attribute("localSheetId");
+                    if (sheetIndex != null)
+                        name = GetTableName(mSheets.Tables[int.Parse(sheetIndex)].TableName) + name;
+                    mDefinedNames.Add(name);
+                }
             }
         }
 
@@ -86,7 +113,16 @@ namespace System.Data.OleDb
         }
 
         /// <summary>
-        /// One TABLE_NAME row a sheet, in workbook order, as Sheet1$ or quoted as 'Test Sheet 1$'.
+        /// Sheet1$, or quoted as 'Test Sheet 1$'.
+        /// </summary>
+        private static string GetTableName(string sheetName)
+        {
+            string name = sheetName + "$";
+            return Regex.IsMatch(sheetName, @"^\w+$") ? name : "'" + name + "'";
+        }
+
+        /// <summary>
+        /// One TABLE_NAME row a sheet, in workbook order, then one a defined name.
         /// </summary>
         public DataTable GetSchema(string collectionName)
         {
@@ -94,8 +130,11 @@ namespace System.Data.OleDb
             schema.Columns.Add("TABLE_NAME", typeof(string));
             foreach (DataTable sheet in mSheets.Tables)
             {
-                string name = sheet.TableName + "$";
-                schema.Rows.Add(Regex.IsMatch(sheet.TableName, @"^\w+$") ? name : "'" + name + "'");
+                schema.Rows.Add(GetTableName(sheet.TableName));
+            }
+            foreach (string name in mDefinedNames)
+            {
+                schema.Rows.Add(name);
             }
             return schema;
         }
